@@ -1,0 +1,33 @@
+using System.ComponentModel;
+using System.Runtime.Serialization;
+using ZENMETRA.Common.Types.Settings;
+
+namespace ZENMETRA.Monitoring.Types.Settings
+{
+    /// <summary>
+    /// The contract name differs from the class name. Renaming the class is harmless, but changing
+    /// Name or Namespace breaks reading existing settings.
+    /// </summary>
+    [DataContract(Name = "ServiceHealthSettings", Namespace = "http://www.vendor.example/ZENMETRA/Monitoring/")]
+    [Category("Genel")]
+    [DisplayName("Servis Durumu")]
+    public class HealthSettings : NSettingsUpdatable<HealthSettings>
+    {
+        public HealthSettings()
+        {
+            // Monitoring is off until enabled, and Details always starts populated.
+            EnableMonitoring = false;
+            Details = new HealthDetailSettings();
+        }
+
+        [NSetting(NSettingType.UpdatableSetting, Category = "Genel", Description = "Uygulama için performans izleme işlemini başlat", SerializeName = "EnableMonitoring", DisplayName = "Uygulama Performansını İzle?")]
+        [DataMember]
+        public bool EnableMonitoring { get; set; }
+
+        [NSetting(NSettingType.UpdatableSetting, Category = "Genel",
+                  Description = "Detaylar.", SerializeName = "Details", DisplayName = "Detaylar")]
+        [TypeConverter(typeof(NSettingsObjectConverter))]
+        [DataMember]
+        public HealthDetailSettings Details { get; set; }
+    }
+}

@@ -1,0 +1,65 @@
+using System.ComponentModel;
+using System.Runtime.Serialization;
+using ZENMETRA.Common.Types.Settings;
+
+namespace ZENMETRA.Monitoring.Types.Settings
+{
+    /// <summary>
+    /// The contract name differs from the class name, so stored data depends on
+    /// "ServiceProcessInfoSettings", not the class name.
+    /// </summary>
+    [DataContract(Name = "ServiceProcessInfoSettings", Namespace = "http://www.vendor.example/ZENMETRA/Monitoring/")]
+    public class ProcessInfoSettings : NSettingsUpdatable<ProcessInfoSettings>
+    {
+        /// <summary>
+        /// By default only used memory and processor percentage are collected, so a fresh instance
+        /// has at least one counter type enabled. Turning every flag off leaves nothing to collect.
+        /// </summary>
+        public ProcessInfoSettings()
+        {
+            UseIODataCounters = false;
+            UseIOReadCounters = false;
+            UseIOWriteCounters = false;
+            UseThreadHandleCounters = false;
+            UsePeakMemoryCounters = false;
+            UseUsedMemoryCounters = true;
+            UseProcessorPercentageCounters = true;
+        }
+
+        /// <summary>
+        /// The data, read and write I/O groups each have their own flag, so any combination can be
+        /// enabled.
+        /// </summary>
+        [NSetting(NSettingType.UpdatableSetting, Category = "Genel", Description = "Veri (Data) performans bilgileri toplansın?", SerializeName = "UseIODataCounters", DisplayName = "Veri (Data) bilgileri toplansın")]
+        [DataMember]
+        public bool UseIODataCounters { get; set; }
+
+        [DataMember]
+        [NSetting(NSettingType.UpdatableSetting, Category = "Genel", Description = "Okuma performans bilgileri toplansın?", SerializeName = "UseIOReadCounters", DisplayName = "Okuma bilgileri toplansın")]
+        public bool UseIOReadCounters { get; set; }
+
+        [NSetting(NSettingType.UpdatableSetting, Category = "Genel", Description = "Yazma performans bilgileri toplansın?", SerializeName = "UseIOWriteCounters", DisplayName = "Yazma bilgileri toplansın")]
+        [DataMember]
+        public bool UseIOWriteCounters { get; set; }
+
+        [DataMember]
+        [NSetting(NSettingType.UpdatableSetting, Category = "Genel", Description = "İş Parçası (Thread) performans bilgileri toplansın?", SerializeName = "UseThreadHandleCounters", DisplayName = "İş Parçası (Thread) bilgileri toplansın")]
+        public bool UseThreadHandleCounters { get; set; }
+
+        /// <summary>
+        /// Peak and current memory have separate flags, so either can be collected without the
+        /// other.
+        /// </summary>
+        [NSetting(NSettingType.UpdatableSetting, Category = "Genel", Description = "Kullanılan en yüksek bellek bilgileri toplansın?", SerializeName = "UsePeakMemoryCounters", DisplayName = "Yüksek bellek bilgilerini topla")]
+        [DataMember]
+        public bool UsePeakMemoryCounters { get; set; }
+
+        [DataMember]
+        [NSetting(NSettingType.UpdatableSetting, Category = "Genel", Description = "Kullanılan Bellek bilgileri toplansın?", SerializeName = "UseUsedMemoryCounters", DisplayName = "Bellek bilgilerini topla")]
+        public bool UseUsedMemoryCounters { get; set; }
+
+        [DataMember]
+        [NSetting(NSettingType.UpdatableSetting, Category = "Genel", Description = "Kullanılan işlemci yüzde bilgileri toplansın?", SerializeName = "UseProcessorPercentageCounters", DisplayName = "İşlemci bilgileri toplansın")]
+        public bool UseProcessorPercentageCounters { get; set; }
+    }
+}
