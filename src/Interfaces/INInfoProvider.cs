@@ -28,6 +28,6 @@ namespace ZENMETRA.Monitoring.Interfaces
         /// Takes the process to measure; the other members describe the process this provider
         /// reports on.
         /// </summary>
-        void InitCounters(Process destProcess);
+        void InitCounters(System.Diagnostics.Process destProcess);
     }
 }

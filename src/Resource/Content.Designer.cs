@@ -84,6 +84,24 @@ namespace ZENMETRA.Monitoring.Resource {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Average Value Collection Size.
+        /// </summary>
+        internal static string AvgValueCollectionSize {
+            get {
+                return ResourceManager.GetString("AvgValueCollectionSize", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Average Value Collection Size (Desc).
+        /// </summary>
+        internal static string AvgValueCollectionSizeDesc {
+            get {
+                return ResourceManager.GetString("AvgValueCollectionSizeDesc", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Cancelling all running calls....
         /// </summary>
         internal static string CancellingAllRunningCalls {
@@ -120,6 +138,60 @@ namespace ZENMETRA.Monitoring.Resource {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Detailed Monitoring.
+        /// </summary>
+        internal static string Details {
+            get {
+                return ResourceManager.GetString("Details", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Details (Desc).
+        /// </summary>
+        internal static string DetailsDesc {
+            get {
+                return ResourceManager.GetString("DetailsDesc", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Durable.
+        /// </summary>
+        internal static string Durable {
+            get {
+                return ResourceManager.GetString("Durable", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Durable (Desc).
+        /// </summary>
+        internal static string DurableDesc {
+            get {
+                return ResourceManager.GetString("DurableDesc", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Enable Monitoring.
+        /// </summary>
+        internal static string EnableMonitoring {
+            get {
+                return ResourceManager.GetString("EnableMonitoring", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Enable Monitoring (Desc).
+        /// </summary>
+        internal static string EnableMonitoringDesc {
+            get {
+                return ResourceManager.GetString("EnableMonitoringDesc", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Error while initializing the counter list. Process start cancelled..
         /// </summary>
         internal static string ErrorInitCounterListProdStartCancelled {
@@ -147,6 +219,60 @@ namespace ZENMETRA.Monitoring.Resource {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Observe External Processes.
+        /// </summary>
+        internal static string ExternalProcessObservation {
+            get {
+                return ResourceManager.GetString("ExternalProcessObservation", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Observe External Processes (Desc).
+        /// </summary>
+        internal static string ExternalProcessObservationDesc {
+            get {
+                return ResourceManager.GetString("ExternalProcessObservationDesc", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Path to Save Health Logs.
+        /// </summary>
+        internal static string HealthLogPath {
+            get {
+                return ResourceManager.GetString("HealthLogPath", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Path to Save Health Logs (Desc).
+        /// </summary>
+        internal static string HealthLogPathDesc {
+            get {
+                return ResourceManager.GetString("HealthLogPathDesc", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Health Settings.
+        /// </summary>
+        internal static string HealthSettings {
+            get {
+                return ResourceManager.GetString("HealthSettings", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Health Settings (Desc).
+        /// </summary>
+        internal static string HealthSettingsDesc {
+            get {
+                return ResourceManager.GetString("HealthSettingsDesc", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Monitoring timer stopped successfully..
         /// </summary>
         internal static string MonitoringTimerStoppedSuccessfully {
@@ -165,6 +291,24 @@ namespace ZENMETRA.Monitoring.Resource {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Process Info Settings.
+        /// </summary>
+        internal static string ProcessInfoSettings {
+            get {
+                return ResourceManager.GetString("ProcessInfoSettings", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Process Info Settings (Desc).
+        /// </summary>
+        internal static string ProcessInfoSettingsDesc {
+            get {
+                return ResourceManager.GetString("ProcessInfoSettingsDesc", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Process monitor stopped..
         /// </summary>
         internal static string ProcessMonitorStopped {
@@ -179,6 +323,24 @@ namespace ZENMETRA.Monitoring.Resource {
         internal static string ProcessWPIDForProviderNotFound {
             get {
                 return ResourceManager.GetString("ProcessWPIDForProviderNotFound", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Monitoring Pull Interval (Seconds).
+        /// </summary>
+        internal static string PullIntervalSecs {
+            get {
+                return ResourceManager.GetString("PullIntervalSecs", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Monitoring Pull Interval (Seconds) (Desc).
+        /// </summary>
+        internal static string PullIntervalSecsDesc {
+            get {
+                return ResourceManager.GetString("PullIntervalSecsDesc", resourceCulture);
             }
         }
         
@@ -246,6 +408,15 @@ namespace ZENMETRA.Monitoring.Resource {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to System Healty Check.
+        /// </summary>
+        internal static string SystemHealth {
+            get {
+                return ResourceManager.GetString("SystemHealth", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Timer started for monitoring..
         /// </summary>
         internal static string TimerStartedForMonitoring {
@@ -269,6 +440,132 @@ namespace ZENMETRA.Monitoring.Resource {
         internal static string UnknownErrWhileClosingConsumerTasks {
             get {
                 return ResourceManager.GetString("UnknownErrWhileClosingConsumerTasks", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Monitor IO Data Counters.
+        /// </summary>
+        internal static string UseIODataCounters {
+            get {
+                return ResourceManager.GetString("UseIODataCounters", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Monitor IO Data Counters (Desc).
+        /// </summary>
+        internal static string UseIODataCountersDesc {
+            get {
+                return ResourceManager.GetString("UseIODataCountersDesc", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Monitor IO Read Counters.
+        /// </summary>
+        internal static string UseIOReadCounters {
+            get {
+                return ResourceManager.GetString("UseIOReadCounters", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Monitor IO Read Counters (Desc).
+        /// </summary>
+        internal static string UseIOReadCountersDesc {
+            get {
+                return ResourceManager.GetString("UseIOReadCountersDesc", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Monitor IO Write Counters.
+        /// </summary>
+        internal static string UseIOWriteCounters {
+            get {
+                return ResourceManager.GetString("UseIOWriteCounters", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Monitor IO Write Counters (Desc).
+        /// </summary>
+        internal static string UseIOWriteCountersDesc {
+            get {
+                return ResourceManager.GetString("UseIOWriteCountersDesc", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Monitor Peak Memory Counters.
+        /// </summary>
+        internal static string UsePeakMemoryCounters {
+            get {
+                return ResourceManager.GetString("UsePeakMemoryCounters", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Monitor Peak Memory Counters (Desc).
+        /// </summary>
+        internal static string UsePeakMemoryCountersDesc {
+            get {
+                return ResourceManager.GetString("UsePeakMemoryCountersDesc", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Monitor Processor Percentage Counters.
+        /// </summary>
+        internal static string UseProcessorPercentageCounters {
+            get {
+                return ResourceManager.GetString("UseProcessorPercentageCounters", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Monitor Processor Percentage Counters (Desc).
+        /// </summary>
+        internal static string UseProcessorPercentageCountersDesc {
+            get {
+                return ResourceManager.GetString("UseProcessorPercentageCountersDesc", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Monitor Thread and Handleh Counters.
+        /// </summary>
+        internal static string UseThreadHandleCounters {
+            get {
+                return ResourceManager.GetString("UseThreadHandleCounters", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Monitor Thread and Handleh Counters (Desc).
+        /// </summary>
+        internal static string UseThreadHandleCountersDesc {
+            get {
+                return ResourceManager.GetString("UseThreadHandleCountersDesc", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Monitor Used Memory Counters.
+        /// </summary>
+        internal static string UseUsedMemoryCounters {
+            get {
+                return ResourceManager.GetString("UseUsedMemoryCounters", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Monitor Used Memory Counters (Desc).
+        /// </summary>
+        internal static string UseUsedMemoryCountersDesc {
+            get {
+                return ResourceManager.GetString("UseUsedMemoryCountersDesc", resourceCulture);
             }
         }
     }

@@ -25,10 +25,10 @@ namespace ZENMETRA.Monitoring.Types.Providers
         /// </summary>
         protected void InitCountersForCurrentProcess()
         {
-            Internal_InitCounters(Process.GetCurrentProcess());
+            Internal_InitCounters(System.Diagnostics.Process.GetCurrentProcess());
         }
 
-        protected abstract void Internal_InitCounters(Process destProcess);
+        protected abstract void Internal_InitCounters(System.Diagnostics.Process destProcess);
 
         public abstract NProcessType ProcessType { get; }
 
@@ -79,7 +79,7 @@ namespace ZENMETRA.Monitoring.Types.Providers
         /// This lets a caller set up counters for any process. What the process is used for is left
         /// to the subclass.
         /// </summary>
-        public void InitCounters(Process destProcess)
+        public void InitCounters(System.Diagnostics.Process destProcess)
         {
             Internal_InitCounters(destProcess);
         }

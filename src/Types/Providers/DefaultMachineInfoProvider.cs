@@ -62,7 +62,7 @@ namespace ZENMETRA.Monitoring.Types.Providers
             return out_list;
         }
 
-        protected override void Internal_InitCounters(Process destProcess)
+        protected override void Internal_InitCounters(System.Diagnostics.Process destProcess)
         {
             // The process argument is not used, since every group here is machine-wide. Each call
             // replaces Machine with a new instance.

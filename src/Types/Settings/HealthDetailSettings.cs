@@ -1,5 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.Serialization;
+using ZENMETRA.Common.Localization;
 using ZENMETRA.Common.Types.Settings;
 using System.ComponentModel;
 
@@ -29,11 +30,17 @@ namespace ZENMETRA.Monitoring.Types.Settings
 
         [NSetting(NSettingType.UpdatableSetting, Category = "Genel", Description = "Çalışan Uygulama dışındaki \"Durum İzleyici Servisi\" tarafından izlensin.", SerializeName = "ExternalProcessObservation", DisplayName = "\"Durum izleyici Servis\" tarafından izlensin")]
         [DataMember]
+        [NSettingsCategoryResource("General")]
+        [NSettingsDisplayName(LanguageTypeEnum.EN, "Followed by \"Status Monitor Service \"")]
+        [NSettingsDescription(LanguageTypeEnum.EN, "Followed by \"Status Monitor Service\" outside the running application")]
         public bool ExternalProcessObservation { get; set; }
 
         [DataMember]
         [NSetting(NSettingType.UpdatableSetting, Category = "Genel", Description = "\"Durum İzleyici Servisi\"ne ulaşılamamsı durumunda, izleme bilgilerinin kaydedileceği dosyanın kısayolu",
             SerializeName = "HealthLogPath", DisplayName = "Kayıt klasör kısayolu", Visible = false)]
+        [NSettingsCategoryResource("General")]
+        [NSettingsDisplayName(LanguageTypeEnum.EN, "Recording folder path")]
+        [NSettingsDescription(LanguageTypeEnum.EN, "If the \"Status Tracker Service\" is not reachable, the file to which the trace information will be saved")]
         public string HealthLogPath { get; set; }
 
         /// <summary>
@@ -42,6 +49,9 @@ namespace ZENMETRA.Monitoring.Types.Settings
         /// </summary>
         [DataMember]
         [NSetting(NSettingType.UpdatableSetting, Category = "Genel", Description = "Performans bilgilerinin kaç saniyede bir alınacağı bilgisidir.", SerializeName = "PullIntervalSecs", DisplayName = "Performans bilgileri toplama zaman aralığı(sn)", MinValue = 1, MaxValue = 180, ValidationScript = "if (HealthSettings.Details.PullIntervalSecs*HealthSettings.Details.AvgValueCollectionSize > 60) throw new Exception(\"(Performans bilgileri toplama zaman aralığı) * (Analiz edilecek bilgi sayısı) çarpımı 60 saniyeyi geçemez!\");")]
+        [NSettingsCategoryResource("General")]
+        [NSettingsDisplayName(LanguageTypeEnum.EN, "Performance information collection time interval (sec)")]
+        [NSettingsDescription(LanguageTypeEnum.EN, "Performance information collection time interval (sec)")]
         public int PullIntervalSecs { get; set; }
 
         /// <summary>
@@ -51,6 +61,9 @@ namespace ZENMETRA.Monitoring.Types.Settings
         [DataMember]
         [NSetting(NSettingType.UpdatableSetting, Category = "Genel", Description = "\"Durum İzleyici Servis\"e bağlanılamadığı durumda toplanan performans bilgileri disk'e kaydedilsin?",
        SerializeName = "Durable", DisplayName = "Disk'e kaydedilsin mi?")]
+        [NSettingsCategoryResource("General")]
+        [NSettingsDisplayName(LanguageTypeEnum.EN, "Save to disc?")]
+        [NSettingsDescription(LanguageTypeEnum.EN, "If you can not connect to the \"Status Monitor Service\", the collected performance information is saved to disk")]
         public bool Durable { get; set; }
 
         /// <summary>
@@ -60,11 +73,17 @@ namespace ZENMETRA.Monitoring.Types.Settings
         [DataMember]
         [NSetting(NSettingType.UpdatableSetting, Category = "Genel", Description = "Belirlenen adet kadar sorgu atıldıktan sonra bulunan ortalama değer \"Durum İzleyici Servis\"e gönderilir.",
       SerializeName = "AvgValueCollectionSize", DisplayName = "Analiz edilecek bilgi sayısı", MinValue = 1, MaxValue = 50, ValidationScript = "if (HealthSettings.Details.PullIntervalSecs*HealthSettings.Details.AvgValueCollectionSize > 60) throw new Exception(\"(Performans bilgileri toplama zaman aralığı) * (Analiz edilecek bilgi sayısı) çarpımı 60 saniyeyi geçemez!\");")]
+        [NSettingsCategoryResource("General")]
+        [NSettingsDisplayName(LanguageTypeEnum.EN, "Number of information to be analyzed")]
+        [NSettingsDescription(LanguageTypeEnum.EN, "After the specified number of queries have been executed, the average value is sent to \"Status Monitor Service\"")]
         public int AvgValueCollectionSize { get; set; }
 
         [TypeConverter(typeof(NSettingsObjectConverter))]
         [NSetting(NSettingType.UpdatableSetting, Category = "Genel", Description = "İşlem bilgileri ayarları", SerializeName = "ProcessInfoSettings", DisplayName = "İşlem bilgileri")]
         [DataMember]
+        [NSettingsCategoryResource("General")]
+        [NSettingsDisplayName(LanguageTypeEnum.EN, "Process Information")]
+        [NSettingsDescription(LanguageTypeEnum.EN, "Process Information settings")]
         public ProcessInfoSettings ProcessInfoSettings { get; set; }
     }
 }

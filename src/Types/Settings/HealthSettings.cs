@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using System.Runtime.Serialization;
+using ZENMETRA.Common.Localization;
 using ZENMETRA.Common.Types.Settings;
 
 namespace ZENMETRA.Monitoring.Types.Settings
@@ -11,6 +12,8 @@ namespace ZENMETRA.Monitoring.Types.Settings
     [DataContract(Name = "ServiceHealthSettings", Namespace = "http://www.vendor.example/ZENMETRA/Monitoring/")]
     [Category("Genel")]
     [DisplayName("Servis Durumu")]
+    [NSettingsDisplayNameResource("ServiceHealth")]
+    [NSettingsCategoryResource("General")]
     public class HealthSettings : NSettingsUpdatable<HealthSettings>
     {
         public HealthSettings()
@@ -22,12 +25,18 @@ namespace ZENMETRA.Monitoring.Types.Settings
 
         [NSetting(NSettingType.UpdatableSetting, Category = "Genel", Description = "Uygulama için performans izleme işlemini başlat", SerializeName = "EnableMonitoring", DisplayName = "Uygulama Performansını İzle?")]
         [DataMember]
+        [NSettingsCategoryResource("General")]
+        [NSettingsDisplayName(LanguageTypeEnum.EN, "Performance tracking for app")]
+        [NSettingsDescription(LanguageTypeEnum.EN, "Start performance tracking for app")]
         public bool EnableMonitoring { get; set; }
 
         [NSetting(NSettingType.UpdatableSetting, Category = "Genel",
                   Description = "Detaylar.", SerializeName = "Details", DisplayName = "Detaylar")]
         [TypeConverter(typeof(NSettingsObjectConverter))]
         [DataMember]
+        [NSettingsCategoryResource("General")]
+        [NSettingsDisplayName(LanguageTypeEnum.EN, "Details")]
+        [NSettingsDescription(LanguageTypeEnum.EN, "Details")]
         public HealthDetailSettings Details { get; set; }
     }
 }

@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using System.Runtime.Serialization;
+using ZENMETRA.Common.Localization;
 using ZENMETRA.Common.Types.Settings;
 
 namespace ZENMETRA.Monitoring.Types.Settings
@@ -32,18 +33,30 @@ namespace ZENMETRA.Monitoring.Types.Settings
         /// </summary>
         [NSetting(NSettingType.UpdatableSetting, Category = "Genel", Description = "Veri (Data) performans bilgileri toplansın?", SerializeName = "UseIODataCounters", DisplayName = "Veri (Data) bilgileri toplansın")]
         [DataMember]
+        [NSettingsCategoryResource("General")]
+        [NSettingsDisplayName(LanguageTypeEnum.EN, "Collect Data Information?")]
+        [NSettingsDescription(LanguageTypeEnum.EN, "Collect Data performance Information?")]
         public bool UseIODataCounters { get; set; }
 
         [DataMember]
         [NSetting(NSettingType.UpdatableSetting, Category = "Genel", Description = "Okuma performans bilgileri toplansın?", SerializeName = "UseIOReadCounters", DisplayName = "Okuma bilgileri toplansın")]
+        [NSettingsCategoryResource("General")]
+        [NSettingsDisplayName(LanguageTypeEnum.EN, "Collect Read Information?")]
+        [NSettingsDescription(LanguageTypeEnum.EN, "Collect Read performance Information?")]
         public bool UseIOReadCounters { get; set; }
 
         [NSetting(NSettingType.UpdatableSetting, Category = "Genel", Description = "Yazma performans bilgileri toplansın?", SerializeName = "UseIOWriteCounters", DisplayName = "Yazma bilgileri toplansın")]
         [DataMember]
+        [NSettingsCategoryResource("General")]
+        [NSettingsDisplayName(LanguageTypeEnum.EN, "Collect Write Information?")]
+        [NSettingsDescription(LanguageTypeEnum.EN, "Collect Write performance Information?")]
         public bool UseIOWriteCounters { get; set; }
 
         [DataMember]
         [NSetting(NSettingType.UpdatableSetting, Category = "Genel", Description = "İş Parçası (Thread) performans bilgileri toplansın?", SerializeName = "UseThreadHandleCounters", DisplayName = "İş Parçası (Thread) bilgileri toplansın")]
+        [NSettingsCategoryResource("General")]
+        [NSettingsDisplayName(LanguageTypeEnum.EN, "Collect Thread Information?")]
+        [NSettingsDescription(LanguageTypeEnum.EN, "Collect Thread performance Information?")]
         public bool UseThreadHandleCounters { get; set; }
 
         /// <summary>
@@ -52,14 +65,23 @@ namespace ZENMETRA.Monitoring.Types.Settings
         /// </summary>
         [NSetting(NSettingType.UpdatableSetting, Category = "Genel", Description = "Kullanılan en yüksek bellek bilgileri toplansın?", SerializeName = "UsePeakMemoryCounters", DisplayName = "Yüksek bellek bilgilerini topla")]
         [DataMember]
+        [NSettingsCategoryResource("General")]
+        [NSettingsDisplayName(LanguageTypeEnum.EN, "Collect High Memory Information?")]
+        [NSettingsDescription(LanguageTypeEnum.EN, "Collect High Memory performance Information")]
         public bool UsePeakMemoryCounters { get; set; }
 
         [DataMember]
         [NSetting(NSettingType.UpdatableSetting, Category = "Genel", Description = "Kullanılan Bellek bilgileri toplansın?", SerializeName = "UseUsedMemoryCounters", DisplayName = "Bellek bilgilerini topla")]
+        [NSettingsCategoryResource("General")]
+        [NSettingsDisplayName(LanguageTypeEnum.EN, "Collect Used Memory Information?")]
+        [NSettingsDescription(LanguageTypeEnum.EN, "Collect Used Memory performance Information")]
         public bool UseUsedMemoryCounters { get; set; }
 
         [DataMember]
         [NSetting(NSettingType.UpdatableSetting, Category = "Genel", Description = "Kullanılan işlemci yüzde bilgileri toplansın?", SerializeName = "UseProcessorPercentageCounters", DisplayName = "İşlemci bilgileri toplansın")]
+        [NSettingsCategoryResource("General")]
+        [NSettingsDisplayName(LanguageTypeEnum.EN, "Collect Processor Information?")]
+        [NSettingsDescription(LanguageTypeEnum.EN, "Collect Processor performance Information")]
         public bool UseProcessorPercentageCounters { get; set; }
     }
 }
