@@ -98,8 +98,9 @@ namespace ZENMETRA.Monitoring.Types
         [DataMember]
         public List<NCounterItemValue> Counters
         {
-            // Returns the live list, not a copy, so adding to it changes this item.
-            get { return fCounters; }
+            // Returns the live list, not a copy, so adding to it changes this item. A deserialized
+            // item runs no field initializer, so its list is made here.
+            get { return fCounters ?? (fCounters = new List<NCounterItemValue>()); }
         }
 
         /// <summary>

@@ -73,14 +73,14 @@ namespace ZENMETRA.Monitoring.Process.Producer
             //Now we can retrieve the list items:
             List<NCounterItem> counters = provider.Counters.ToList();
             if (counters.Count == 0)
-              throw new Exception(MonitoringResources.AtLeastOneCounterTypeMustBeEnabled.Translate(true, fProviders.GetType().Name).Value);
+              throw new Exception(MonitoringResources.AtLeastOneCounterTypeMustBeEnabled.Translate(true, provider.GetType().Name).Value);
             counters.ForEach(counter =>
               {
-                var perfCounter = new PerformanceCounter(counter.Category, counter.Name, counter.Instance, true);
+                var perfCounter = new PerformanceCounter(counter.Category, counter.Name, counter.Instance ?? string.Empty, true);
                 // The first NextValue on a rate counter returns 0. Priming it here gives the first
                 // periodic read a baseline.
                 perfCounter.NextValue();
-                perfCounterList.Add(new PerfCounterListItem() {CounterItem = counter, PerfCounter = perfCounter});
+                perfCounterList.Add(new PerfCounterListItem() {Provider = provider, CounterItem = counter, PerfCounter = perfCounter});
               });
           }
           catch (Exception ex)
@@ -98,11 +98,6 @@ namespace ZENMETRA.Monitoring.Process.Producer
       return fProviders.Where(p => p.ProcessID == PID);
     }
 
-    private INInfoProvider LockFree_FindProviderByPID(int PID)
-    {
-      return LockFree_FindProvidersByPID(PID).FirstOrDefault();
-    }
-
     private NInfoItem CreateInfoItemFromProvider(INInfoProvider provider, DateTimeOffset logDateTime)
     {
       NInfoItem result = new NInfoItem()
@@ -118,7 +113,7 @@ namespace ZENMETRA.Monitoring.Process.Producer
     }
 
     /// <summary>
-    /// For "Process" counters the instance name is resolved once and passed back for reuse. A
+    /// For "Process" counters the instance name is resolved once per provider and passed back for reuse. A
     /// mismatch throws InvalidOperationException so the periodic catch can rebuild the counters.
     /// </summary>
     private string TryGetCurrentInstanceName(string currentInstName, PerfCounterListItem perfItem, System.Diagnostics.Process destProcess)
@@ -147,8 +142,9 @@ namespace ZENMETRA.Monitoring.Process.Producer
           {
             //We have to be sure that the target process is still alive:
             destProcess = provider.ProcessID.GetRunningProcess();
+            currentInstName = string.Empty;
             NInfoItem infoItem = CreateInfoItemFromProvider(provider, logDT);
-            foreach (var perfItem in perfCounterList)
+            foreach (var perfItem in perfCounterList.Where(item => item.Provider == provider))
             {
               // Stays false until a value is read. That separates a failure before the read from
               // one during or after it.
@@ -194,18 +190,15 @@ namespace ZENMETRA.Monitoring.Process.Producer
     }
     /// <summary>
     /// A same-PID provider is replaced only when its ProviderUID matches; otherwise the new one is
-    /// added alongside. Only the first PID match is compared.
+    /// added alongside.
     /// </summary>
     private void Internal_AddOrUpdateInfoProvider(INInfoProvider provider)
     {
       lock (providerLocker)
       {
         INInfoProvider temp;
-        if ((temp = LockFree_FindProviderByPID(provider.ProcessID)).Assigned())
-        {
-          if (temp.ProviderUID.Equals(provider.ProviderUID))
-            fProviders.Remove(temp);
-        }
+        if ((temp = LockFree_FindProvidersByPID(provider.ProcessID).FirstOrDefault(p => p.ProviderUID.Equals(provider.ProviderUID))).Assigned())
+          fProviders.Remove(temp);
         fProviders.Add(provider);
         LockFree_InitCounters();
       }
@@ -380,6 +373,7 @@ namespace ZENMETRA.Monitoring.Process.Producer
     //___NESTED_TYPES___
     private class PerfCounterListItem
     {
+      public INInfoProvider Provider { get; set; }
       public NCounterItem CounterItem { get; set; }
       public PerformanceCounter PerfCounter { get; set; }
     }
