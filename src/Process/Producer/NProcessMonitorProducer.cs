@@ -113,8 +113,9 @@ namespace ZENMETRA.Monitoring.Process.Producer
     }
 
     /// <summary>
-    /// For "Process" counters the instance name is resolved once per provider and passed back for reuse. A
-    /// mismatch throws InvalidOperationException so the periodic catch can rebuild the counters.
+    /// For "Process" counters the instance name is resolved once per provider and passed back for
+    /// reuse. A mismatch throws InvalidOperationException so the periodic catch can rebuild the
+    /// counters.
     /// </summary>
     private string TryGetCurrentInstanceName(string currentInstName, PerfCounterListItem perfItem, System.Diagnostics.Process destProcess)
     {
