@@ -29,7 +29,7 @@ namespace ZENMETRA.Monitoring.Tests
                 flag(settings);
                 var counters = new ProcessProvider(settings).Counters.ToList();
                 Assert.Equal(keys, counters.Select(c => c.UserKey));
-                Assert.All(counters, c => Assert.Equal(OwnPID + "/", c.Instance.Substring(0, c.Instance.IndexOf('/') + 1)));
+                Assert.All(counters, c => Assert.StartsWith(OwnPID + "/", c.Instance));
             }
         }
 
