@@ -39,13 +39,15 @@ namespace ZENMETRA.Monitoring.Tests
             Trace.Listeners.Add(listener);
             var monitor = new NProcessMonitor();
             var noCounters = new ProcessInfoSettings { UseUsedMemoryCounters = false, UseProcessorPercentageCounters = false };
-            monitor.Start(new INInfoProvider[] { new ProcessProvider(processID: int.MaxValue), new ProcessProvider(noCounters) });
+            monitor.Start(new INInfoProvider[] { new ProcessProvider(processID: int.MaxValue), new ProcessProvider(noCounters) },
+                new INInfoConsumer[] { new CollectingConsumer() });
             Trace.Listeners.Remove(listener);
             Assert.Contains("Error while initializing the counter list", monitor.StartStopError.Message);
             Assert.False(monitor.IsStarted());
             Assert.Null(monitor.LastCounterInfo);
             Assert.Contains("Process " + int.MaxValue + " for provider not found.", trace.ToString());
             Assert.Contains("At least one of the ProcessProvider counter types must be enabled.", trace.ToString());
+            Assert.Contains("Collections stopped.", trace.ToString());
         }
 
         [Fact]

@@ -104,6 +104,14 @@ namespace ZENMETRA.Monitoring.Process
                             // not clear it.
                             fStartStopError = e;
                             NTrace.Instance().Error(e);
+                            // A consumer started before the failure is stopped, so its worker
+                            // does not outlive the failed start.
+                            if (consumer.Assigned())
+                            {
+                                consumer.Stop(true);
+                                consumer.Dispose();
+                                consumer = null;
+                            }
                         }
                     }
                 }
@@ -263,12 +271,13 @@ namespace ZENMETRA.Monitoring.Process
             get
             {
                 // Null whenever no producer exists, that is, before a successful Start or after
-                // Stop.
-                if (producer.NotAssigned())
+                // Stop. Read once, since Stop may clear the field meanwhile.
+                var lastProducer = producer;
+                if (lastProducer.NotAssigned())
                 {
                     return null;
                 }
-                return producer.LastProducedInfo();
+                return lastProducer.LastProducedInfo();
             }
         }
 
