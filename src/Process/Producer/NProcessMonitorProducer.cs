@@ -141,6 +141,8 @@ namespace ZENMETRA.Monitoring.Process.Producer
         DateTimeOffset logDT = DateTimeOffset.Now;
         providers.ForEach(provider =>
           {
+            if (destProcess.Assigned())
+              destProcess.Dispose();
             //We have to be sure that the target process is still alive:
             destProcess = provider.ProcessID.GetRunningProcess();
             currentInstName = string.Empty;
@@ -188,6 +190,11 @@ namespace ZENMETRA.Monitoring.Process.Producer
       }
       catch (Exception ex)
       { NTrace.Instance().Error(ex); }
+      finally
+      {
+        if (destProcess.Assigned())
+          destProcess.Dispose();
+      }
     }
     /// <summary>
     /// A same-PID provider is replaced only when its ProviderUID matches; otherwise the new one is
