@@ -34,7 +34,7 @@ namespace ZENMETRA.Monitoring.Process.Scheduler
     }
     public override int MaximumConcurrencyLevel
     {
-      get { return 1; }
+      get { return int.MaxValue; }
     }
   }
 }
