@@ -22,7 +22,7 @@ namespace ZENMETRA.Monitoring.Types
     /// onceden set edilmis olan degerleri)
     /// </summary>
     [Serializable]
-    [DataContract(Name = "NInfoItem", Namespace = "http://www.vendor.example/ZENMETRA/Monitoring/")]
+    [DataContract(Name = "NInfoItem", Namespace = Namespaces.Monitoring)]
     public class NInfoItem : ICloneable
     {
         /// <summary>

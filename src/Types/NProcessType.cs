@@ -7,7 +7,7 @@ namespace ZENMETRA.Monitoring.Types
     /// Values are explicit and Other is 99. Keep names and numbers fixed, because serialized data
     /// may carry either form.
     /// </summary>
-    [DataContract(Name = "NProcessType", Namespace = "http://www.vendor.example/ZENMETRA/Monitoring/")]
+    [DataContract(Name = "NProcessType", Namespace = Namespaces.Monitoring)]
     [Serializable]
     public enum NProcessType
     {

@@ -10,7 +10,7 @@ namespace ZENMETRA.Monitoring.Types.Settings
     /// Only the wire name and namespace identify this contract in stored or transmitted data, so
     /// changing either breaks reading existing settings.
     /// </summary>
-    [DataContract(Name = "HealthDetailSettings", Namespace = "http://www.vendor.example/ZENMETRA/Monitoring/")]
+    [DataContract(Name = "HealthDetailSettings", Namespace = Namespaces.Monitoring)]
     [DisplayName("Detaylar")]
     [Category("Genel")]
     [SuppressMessage("Microsoft.Maintainability", "CA1506:AvoidExcessiveClassCoupling")]

@@ -9,7 +9,7 @@ namespace ZENMETRA.Monitoring.Types.Settings
     /// The contract name differs from the class name. Renaming the class is harmless, but changing
     /// Name or Namespace breaks reading existing settings.
     /// </summary>
-    [DataContract(Name = "ServiceHealthSettings", Namespace = "http://www.vendor.example/ZENMETRA/Monitoring/")]
+    [DataContract(Name = "ServiceHealthSettings", Namespace = Namespaces.Monitoring)]
     [Category("Genel")]
     [DisplayName("Servis Durumu")]
     [NSettingsDisplayNameResource("ServiceHealth")]

@@ -9,7 +9,7 @@ namespace ZENMETRA.Monitoring.Types.Settings
     /// The contract name differs from the class name, so stored data depends on
     /// "ServiceProcessInfoSettings", not the class name.
     /// </summary>
-    [DataContract(Name = "ServiceProcessInfoSettings", Namespace = "http://www.vendor.example/ZENMETRA/Monitoring/")]
+    [DataContract(Name = "ServiceProcessInfoSettings", Namespace = Namespaces.Monitoring)]
     public class ProcessInfoSettings : NSettingsUpdatable<ProcessInfoSettings>
     {
         /// <summary>
