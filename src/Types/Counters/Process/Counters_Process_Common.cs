@@ -25,45 +25,45 @@ namespace ZENMETRA.Monitoring.Types.Counters.Process
         /// Raw bytes become KB as a float, so fractions survive. For example, 1536000 bytes gives
         /// 1500 KB, and 1000 bytes gives about 0.98.
         /// </summary>
-        private static NCounterItem.ResultCallbackHandler onResultCallback_1 =
+        private static NCounterItem.ResultCallbackHandler onUsedMemoryResultCallback =
             counterValue =>
             {
-                return (float)counterValue / 1024; //to KB
+                return counterValue / 1024; //to KB
             };
-        private static NCounterItem.ResultCallbackHandler onResultCallback_2 =
+        private static NCounterItem.ResultCallbackHandler onVirtualMemoryPeakResultCallback =
             counterValue =>
             {
-                return (float)counterValue / 1024; //to KB
+                return counterValue / 1024; //to KB
             };
-        private static NCounterItem.ResultCallbackHandler onResultCallback_3 =
+        private static NCounterItem.ResultCallbackHandler onPageFilePeakResultCallback =
             counterValue =>
             {
-                return (float)counterValue / 1024; //to KB
+                return counterValue / 1024; //to KB
             };
         /// <summary>
         /// "% Processor Time" for a process sums time across all cores and can exceed 100. Dividing
         /// by ProcessorCount gives a share of the whole machine: on 4 cores a raw 200 becomes 50.
         /// </summary>
-        private static NCounterItem.ResultCallbackHandler onResultCallback_4 =
+        private static NCounterItem.ResultCallbackHandler onProcessorPercentageResultCallback =
             counterValue =>
             {
-                return (float)counterValue / System.Environment.ProcessorCount;
+                return counterValue / System.Environment.ProcessorCount;
             };
         #endregion
 
         #region ResultFormatCallbacks
 
-        private static NCounterItem.ResultFormatCallbackHandler onResultFormat_1 =
+        private static NCounterItem.ResultFormatCallbackHandler onUsedMemoryResultFormat =
             callbackValue =>
             {
                 return callbackValue.ToString() + " KB";
             };
-        private static NCounterItem.ResultFormatCallbackHandler onResultFormat_2 =
+        private static NCounterItem.ResultFormatCallbackHandler onVirtualMemoryPeakResultFormat =
             callbackValue =>
             {
                 return callbackValue.ToString() + " KB";
             };
-        private static NCounterItem.ResultFormatCallbackHandler onResultFormat_3 =
+        private static NCounterItem.ResultFormatCallbackHandler onPageFilePeakResultFormat =
             callbackValue =>
             {
                 return callbackValue.ToString() + " KB";
@@ -71,7 +71,7 @@ namespace ZENMETRA.Monitoring.Types.Counters.Process
         /// <summary>
         /// Appends a percent sign to the scaled value, so 50 becomes "50%".
         /// </summary>
-        private static NCounterItem.ResultFormatCallbackHandler onResultFormat_4 =
+        private static NCounterItem.ResultFormatCallbackHandler onProcessorPercentageResultFormat =
             callbackValue =>
             {
                 return string.Format("{0}%",callbackValue);
@@ -133,8 +133,8 @@ namespace ZENMETRA.Monitoring.Types.Counters.Process
                 Category = "Process",
                 Name = "Working Set",
                 Instance = GetCounterInstanceName(),
-                ResultCallback = onResultCallback_1,
-                ResultFormatCallback = onResultFormat_1,
+                ResultCallback = onUsedMemoryResultCallback,
+                ResultFormatCallback = onUsedMemoryResultFormat,
                 UserKey = BuildUserKey(Names.MemoryUsage, "", "")
             };
         }
@@ -151,8 +151,8 @@ namespace ZENMETRA.Monitoring.Types.Counters.Process
                 Category = "Process",
                 Name = "Virtual Bytes Peak",
                 Instance = GetCounterInstanceName(),
-                ResultCallback = onResultCallback_2,
-                ResultFormatCallback = onResultFormat_2,
+                ResultCallback = onVirtualMemoryPeakResultCallback,
+                ResultFormatCallback = onVirtualMemoryPeakResultFormat,
                 UserKey = BuildUserKey(Names.MemoryUsage, "Virtual","Peak")
             };
         }
@@ -169,8 +169,8 @@ namespace ZENMETRA.Monitoring.Types.Counters.Process
                 Category = "Process",
                 Name = "Page File Bytes Peak",
                 Instance = GetCounterInstanceName(),
-                ResultCallback = onResultCallback_3,
-                ResultFormatCallback = onResultFormat_3,
+                ResultCallback = onPageFilePeakResultCallback,
+                ResultFormatCallback = onPageFilePeakResultFormat,
                 UserKey = BuildUserKey(Names.MemoryUsage, "Paged", "Peak")
             };
         }
@@ -185,8 +185,8 @@ namespace ZENMETRA.Monitoring.Types.Counters.Process
                 Category = "Process",
                 Name = "% Processor Time",
                 Instance = GetCounterInstanceName(),
-                ResultCallback = onResultCallback_4,
-                ResultFormatCallback = onResultFormat_4,
+                ResultCallback = onProcessorPercentageResultCallback,
+                ResultFormatCallback = onProcessorPercentageResultFormat,
                 UserKey = BuildUserKey(Names.CpuUsage, "", "")
             }; 
         }

@@ -30,17 +30,17 @@ namespace ZENMETRA.Monitoring.Types.Counters.Process
         /// Byte-rate values are shown as the value plus a unit suffix, with no scaling. For
         /// example, 2048 becomes "2048 Bytes/Sec".
         /// </summary>
-        private static NCounterItem.ResultFormatCallbackHandler onResultFormat_1 =
+        private static NCounterItem.ResultFormatCallbackHandler onDataBytesResultFormat =
             callbackValue =>
             {
                 return callbackValue.ToString() + " Bytes/Sec";
             };
-        private static NCounterItem.ResultFormatCallbackHandler onResultFormat_2 =
+        private static NCounterItem.ResultFormatCallbackHandler onWriteBytesResultFormat =
             callbackValue =>
             {
                 return callbackValue.ToString() + " Bytes/Sec";
             };
-        private static NCounterItem.ResultFormatCallbackHandler onResultFormat_3 =
+        private static NCounterItem.ResultFormatCallbackHandler onReadBytesResultFormat =
             callbackValue =>
             {
                 return callbackValue.ToString() + " Bytes/Sec";
@@ -48,17 +48,17 @@ namespace ZENMETRA.Monitoring.Types.Counters.Process
         /// <summary>
         /// Operation-rate values get only a suffix, so 12 becomes "12 Oprs/Sec".
         /// </summary>
-        private static NCounterItem.ResultFormatCallbackHandler onResultFormat_4 =
+        private static NCounterItem.ResultFormatCallbackHandler onDataOperationResultFormat =
             callbackValue =>
             {
                 return callbackValue.ToString() + " Oprs/Sec";
             };
-        private static NCounterItem.ResultFormatCallbackHandler onResultFormat_5 =
+        private static NCounterItem.ResultFormatCallbackHandler onWriteOperationResultFormat =
             callbackValue =>
             {
                 return callbackValue.ToString() + " Oprs/Sec";
             };
-        private static NCounterItem.ResultFormatCallbackHandler onResultFormat_6 =
+        private static NCounterItem.ResultFormatCallbackHandler onReadOperationResultFormat =
             callbackValue =>
             {
                 return callbackValue.ToString() + " Oprs/Sec";
@@ -94,7 +94,7 @@ namespace ZENMETRA.Monitoring.Types.Counters.Process
                 Category = "Process",
                 Name = "IO Data Bytes/sec",
                 Instance = GetCounterInstanceName(),
-                ResultFormatCallback = onResultFormat_1,
+                ResultFormatCallback = onDataBytesResultFormat,
                 UserKey = BuildUserKey(Names.Data, "", "")
             };
         }
@@ -109,7 +109,7 @@ namespace ZENMETRA.Monitoring.Types.Counters.Process
                 Category = "Process",
                 Name = "IO Write Bytes/sec",
                 Instance = GetCounterInstanceName(),
-                ResultFormatCallback = onResultFormat_2,
+                ResultFormatCallback = onWriteBytesResultFormat,
                 UserKey = BuildUserKey(Names.Write, "", "")
             };
         }
@@ -124,7 +124,7 @@ namespace ZENMETRA.Monitoring.Types.Counters.Process
                 Category = "Process",
                 Name = "IO Read Bytes/sec",
                 Instance = GetCounterInstanceName(),
-                ResultFormatCallback = onResultFormat_3,
+                ResultFormatCallback = onReadBytesResultFormat,
                 UserKey = BuildUserKey(Names.Read, "", "")
             };
         }
@@ -139,7 +139,7 @@ namespace ZENMETRA.Monitoring.Types.Counters.Process
                 Category = "Process",
                 Name = "IO Data Operations/sec",
                 Instance = GetCounterInstanceName(),
-                ResultFormatCallback = onResultFormat_4,
+                ResultFormatCallback = onDataOperationResultFormat,
                 UserKey = BuildUserKey(Names.DataOpr, "", "")
             };
         }
@@ -154,7 +154,7 @@ namespace ZENMETRA.Monitoring.Types.Counters.Process
                 Category = "Process",
                 Name = "IO Write Operations/sec",
                 Instance = GetCounterInstanceName(),
-                ResultFormatCallback = onResultFormat_5,
+                ResultFormatCallback = onWriteOperationResultFormat,
                 UserKey = BuildUserKey(Names.WriteOpr, "", "")
             };
         }
@@ -169,7 +169,7 @@ namespace ZENMETRA.Monitoring.Types.Counters.Process
                 Category = "Process",
                 Name = "IO Read Operations/sec",
                 Instance = GetCounterInstanceName(),
-                ResultFormatCallback = onResultFormat_6,
+                ResultFormatCallback = onReadOperationResultFormat,
                 UserKey = BuildUserKey(Names.ReadOpr, "", "")
             };
         }
