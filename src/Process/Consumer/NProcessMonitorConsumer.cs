@@ -17,17 +17,17 @@ namespace ZENMETRA.Monitoring.Process.Consumer
     /// </summary>
     internal class NProcessMonitorConsumer : NConsumer<ProcessQueueItem,NInfoItem[]>
     {
-        INInfoConsumer[] Providers;
+        INInfoConsumer[] Consumers;
         
         
-        public NProcessMonitorConsumer(INInfoConsumer[] providers)
+        public NProcessMonitorConsumer(INInfoConsumer[] consumers)
         {
             // An empty array is rejected the same way as null, with ArgumentNullException.
-            if (providers.IsNullOrEmpty())
+            if (consumers.IsNullOrEmpty())
             {
-                throw new ArgumentNullException("providers");
+                throw new ArgumentNullException("consumers");
             }
-            this.Providers = providers;
+            this.Consumers = consumers;
         }
 
 
@@ -47,13 +47,13 @@ namespace ZENMETRA.Monitoring.Process.Consumer
 
         protected override void ItemActionExecute(NInfoItem[] data)
         {
-            // Each provider has its own try block, so one failing provider does not keep the rest
+            // Each consumer has its own try block, so one failing consumer does not keep the rest
             // from getting the batch.
-            foreach (var provider in Providers.ToList())
+            foreach (var consumer in Consumers.ToList())
             {
                 try
                 {
-                    provider.ConsumeProcessInfo(data);
+                    consumer.ConsumeProcessInfo(data);
                 }
                 catch (Exception e)
                 {
