@@ -134,10 +134,8 @@ namespace ZENMETRA.Monitoring.Types.Counters
     {
       string userKey = BuildUserKey(enumValue, enumPfx, enumSfx);
 
-      var counterItem = new NCounterItem
-                        {Category = category, Name = counterName, Instance = instanceName, UserKey = userKey};
-
-      return counterItem;
+      return new NCounterItem
+             {Category = category, Name = counterName, Instance = instanceName, UserKey = userKey};
     }
 
     protected delegate IEnumerable<NCounterItem> RegisterCountersHandler();

@@ -38,41 +38,35 @@ namespace ZENMETRA.Monitoring.Types.Counters.Machine
     /// </summary>
     public IEnumerable<NCounterItem> Usage()
     {
-      var cItem = new NCounterItem
+      yield return new NCounterItem
                   {
                     Category = "Processor",
                     Name = "% Processor Time",
                     Instance = "_Total",
                     UserKey = BuildUserKey(Names.Usage)
                   };
-
-      yield return cItem;
     }
 
     public IEnumerable<NCounterItem> Interrupts()
     {
-      var cItem = new NCounterItem
+      yield return new NCounterItem
                   {
                     Category = "Processor",
                     Name = "Interrupts/sec",
                     Instance = "_Total",
                     UserKey = BuildUserKey(Names.Interrupts)
                   };
-
-      yield return cItem;
     }
 
     public IEnumerable<NCounterItem> DPCsQueued()
     {
-      var cItem = new NCounterItem
+      yield return new NCounterItem
                   {
                     Category = "Processor",
                     Name = "DPCs Queued/sec",
                     Instance = "_Total",
                     UserKey = BuildUserKey(Names.DPCsQueued)
                   };
-
-      yield return cItem;
     }
   }
 }
