@@ -204,9 +204,9 @@ namespace ZENMETRA.Monitoring.Process.Producer
     {
       lock (providerLocker)
       {
-        INInfoProvider temp;
-        if ((temp = LockFree_FindProvidersByPID(provider.ProcessID).FirstOrDefault(p => p.ProviderUID.Equals(provider.ProviderUID))).Assigned())
-          fProviders.Remove(temp);
+        INInfoProvider existingProvider;
+        if ((existingProvider = LockFree_FindProvidersByPID(provider.ProcessID).FirstOrDefault(p => p.ProviderUID.Equals(provider.ProviderUID))).Assigned())
+          fProviders.Remove(existingProvider);
         fProviders.Add(provider);
         LockFree_InitCounters();
       }
